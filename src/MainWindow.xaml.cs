@@ -1,0 +1,113 @@
+using MinimalDiscord;
+using System;
+using System.Collections.Generic;
+using System.ServiceModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Input;
+
+namespace ServiceClientWPF
+{
+    /// <summary>
+    /// Логика взаимодействия для MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window, IServiceCallback
+    {
+        public static IService1 idd;
+        public int UserID;
+        public int currentChatID;
+
+        private InstanceContext app;
+
+        private WSDualHttpBinding httpsBinding;
+        private EndpointAddress addr;
+        private DuplexChannelFactory<IService1> chn;
+        public void SendMsgCallback(Message message, string username)
+        {
+            if (message.messageType == 0)
+            {
+                ChatLB.Items.Add(message.TimeCreated.ToShortTimeString() + " " + username + " : " + message.text);
+            }
+            else if (message.messageType == 1)
+            {
+                ChatLB.Items.Add(message.TimeCreated.ToShortTimeString() + " " + username + " присоединился к чату!");
+            }
+            else if (message.messageType == 2)
+            {
+                ChatLB.Items.Add(message.TimeCreated.ToShortTimeString() + " " + username + " покинул чат!");
+
+            }
+            ChatLB.ScrollIntoView(ChatLB.Items[ChatLB.Items.Count - 1]);
+        }
+        private bool isConnected = false;
+        public MainWindow()
+        {
+            app = new InstanceContext(this);
+            this.httpsBinding = new WSDualHttpBinding(WSDualHttpSecurityMode.None);
+            InitializeComponent();
+        }
+        private void ConnectUser(object sender, RoutedEventArgs e)
+        {
+            if (isConnected == false)
+            {
+                ConnectButton.IsEnabled = false;
+                UsernameLabel.IsEnabled = false;
+                IPLabel.IsEnabled = false;
+                isConnected = true;
+                try
+                {
+                    addr = new EndpointAddress("http://" + IPLabel.Text + ":6000");
+                }
+
+                catch
+                {
+                    ConnectButton.IsEnabled = true;
+                    UsernameLabel.IsEnabled = true;
+                    IPLabel.IsEnabled = true;
+                    isConnected = false;
+                    return;
+                }
+
+
+
+                chn = new DuplexChannelFactory<IService1>(typeof(MainWindow), httpsBinding, addr);
+                idd = chn.CreateChannel(app);
+                UserID = idd.Connect(UsernameLabel.Text, new List<Chat>());
+                var s = idd.GetUsers();
+                if (s.Count > 1)
+                {
+                    
+                    currentChatID = idd.JoinChat(UserID,s[0].Chats[0].ChatID);
+                    idd.SendMSG(new Message() { chatID = currentChatID, TimeCreated = DateTime.Now, userID = UserID, messageType = 1 });
+                }
+                else
+                {
+                    currentChatID = idd.CreateChat(UserID, new List<int>() { UserID }, new List<Message>());
+                }
+                
+                CurrentChatTB.Text = currentChatID.ToString();
+            }
+        }
+        private void DisconnectUser(object sender, EventArgs e)
+        {
+            if (isConnected == true)
+            {
+                idd.Disconnect(UserID);
+                isConnected = false;
+            }
+        }
+
+        private void TextBox_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (isConnected == true)
+            {
+                if (e.Key == Key.Return && isConnected == true && MessageTextTB.Text != "")
+                {
+                    idd.SendMSG(new Message() { chatID = currentChatID, text = MessageTextTB.Text, TimeCreated = DateTime.Now, userID = UserID });
+                    MessageTextTB.Text = "";
+                }
+            }
+        }
+    }
+}
