@@ -58,35 +58,33 @@ namespace ServiceClientWPF
                 try
                 {
                     addr = new EndpointAddress("http://" + IPLabel.Text + ":6000");
+                    chn = new DuplexChannelFactory<IService1>(typeof(MainWindow), httpsBinding, addr);
+                    idd = chn.CreateChannel(app);
+                    UserID = idd.Connect(UsernameLabel.Text, new List<Chat>());
+                    var s = idd.GetUsers();
+                    if (s.Count > 1)
+                    {
+                    
+                        currentChatID = idd.JoinChat(UserID,s[0].Chats[0].ChatID);
+                        idd.SendMSG(new Message() { chatID = currentChatID, TimeCreated = DateTime.Now, userID = UserID, messageType = 1 });
+                    }
+                    else
+                    {
+                        currentChatID = idd.CreateChat(UserID, new List<int>() { UserID }, new List<Message>());
+                    }
+                
+                    CurrentChatTB.Text = currentChatID.ToString();
                 }
 
                 catch
                 {
+                    chn?.Abort();
                     ConnectButton.IsEnabled = true;
                     UsernameLabel.IsEnabled = true;
                     IPLabel.IsEnabled = true;
                     isConnected = false;
                     return;
                 }
-
-
-
-                chn = new DuplexChannelFactory<IService1>(typeof(MainWindow), httpsBinding, addr);
-                idd = chn.CreateChannel(app);
-                UserID = idd.Connect(UsernameLabel.Text, new List<Chat>());
-                var s = idd.GetUsers();
-                if (s.Count > 1)
-                {
-                    
-                    currentChatID = idd.JoinChat(UserID,s[0].Chats[0].ChatID);
-                    idd.SendMSG(new Message() { chatID = currentChatID, TimeCreated = DateTime.Now, userID = UserID, messageType = 1 });
-                }
-                else
-                {
-                    currentChatID = idd.CreateChat(UserID, new List<int>() { UserID }, new List<Message>());
-                }
-                
-                CurrentChatTB.Text = currentChatID.ToString();
             }
         }
         private void DisconnectUser(object sender, EventArgs e)
@@ -94,6 +92,7 @@ namespace ServiceClientWPF
             if (isConnected == true)
             {
                 idd.Disconnect(UserID);
+                chn.Close();
                 isConnected = false;
             }
         }
