@@ -14,15 +14,15 @@ namespace ServiceClientWPF
     /// </summary>
     public partial class MainWindow : Window, IServiceCallback
     {
-        public static IService1 idd;
+        public static IService1 service;
         public int UserID;
         public int currentChatID;
 
-        private InstanceContext app;
+        private InstanceContext callbackContext;
 
-        private WSDualHttpBinding httpsBinding;
+        private WSDualHttpBinding binding;
         private EndpointAddress addr;
-        private DuplexChannelFactory<IService1> chn;
+        private DuplexChannelFactory<IService1> channelFactory;
         public void SendMsgCallback(Message message, string username)
         {
             if (message.messageType == 0)
@@ -43,8 +43,8 @@ namespace ServiceClientWPF
         private bool isConnected = false;
         public MainWindow()
         {
-            app = new InstanceContext(this);
-            this.httpsBinding = new WSDualHttpBinding(WSDualHttpSecurityMode.None);
+            callbackContext = new InstanceContext(this);
+            this.binding = new WSDualHttpBinding(WSDualHttpSecurityMode.None);
             InitializeComponent();
         }
         private void ConnectUser(object sender, RoutedEventArgs e)
@@ -58,19 +58,19 @@ namespace ServiceClientWPF
                 try
                 {
                     addr = new EndpointAddress("http://" + IPLabel.Text + ":6000");
-                    chn = new DuplexChannelFactory<IService1>(typeof(MainWindow), httpsBinding, addr);
-                    idd = chn.CreateChannel(app);
-                    UserID = idd.Connect(UsernameLabel.Text, new List<Chat>());
-                    var s = idd.GetUsers();
-                    if (s.Count > 1)
+                    channelFactory = new DuplexChannelFactory<IService1>(typeof(MainWindow), binding, addr);
+                    service = channelFactory.CreateChannel(callbackContext);
+                    UserID = service.Connect(UsernameLabel.Text, new List<Chat>());
+                    var users = service.GetUsers();
+                    if (users.Count > 1)
                     {
                     
-                        currentChatID = idd.JoinChat(UserID,s[0].Chats[0].ChatID);
-                        idd.SendMSG(new Message() { chatID = currentChatID, TimeCreated = DateTime.Now, userID = UserID, messageType = 1 });
+                        currentChatID = service.JoinChat(UserID,users[0].Chats[0].ChatID);
+                        service.SendMSG(new Message() { chatID = currentChatID, TimeCreated = DateTime.Now, userID = UserID, messageType = 1 });
                     }
                     else
                     {
-                        currentChatID = idd.CreateChat(UserID, new List<int>() { UserID }, new List<Message>());
+                        currentChatID = service.CreateChat(UserID, new List<int>() { UserID }, new List<Message>());
                     }
                 
                     CurrentChatTB.Text = currentChatID.ToString();
@@ -78,7 +78,7 @@ namespace ServiceClientWPF
 
                 catch
                 {
-                    chn?.Abort();
+                    channelFactory?.Abort();
                     ConnectButton.IsEnabled = true;
                     UsernameLabel.IsEnabled = true;
                     IPLabel.IsEnabled = true;
@@ -91,8 +91,8 @@ namespace ServiceClientWPF
         {
             if (isConnected == true)
             {
-                idd.Disconnect(UserID);
-                chn.Close();
+                service.Disconnect(UserID);
+                channelFactory.Close();
                 isConnected = false;
             }
         }
@@ -103,7 +103,7 @@ namespace ServiceClientWPF
             {
                 if (e.Key == Key.Return && isConnected == true && MessageTextTB.Text != "")
                 {
-                    idd.SendMSG(new Message() { chatID = currentChatID, text = MessageTextTB.Text, TimeCreated = DateTime.Now, userID = UserID });
+                    service.SendMSG(new Message() { chatID = currentChatID, text = MessageTextTB.Text, TimeCreated = DateTime.Now, userID = UserID });
                     MessageTextTB.Text = "";
                 }
             }
